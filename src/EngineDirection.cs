@@ -1,0 +1,11 @@
+namespace ZentaVia.Games.Belter
+{
+    /// <summary>
+    /// Thrust direction for ship engines.
+    /// </summary>
+    public enum EngineDirection
+    {
+        Forward,
+        Reverse
+    }
+}

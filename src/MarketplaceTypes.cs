@@ -1,0 +1,11 @@
+namespace ZentaVia.Games.Belter
+{
+    /// <summary>
+    /// Whether a marketplace entry is an upgrade or an item.
+    /// </summary>
+    public enum MarketplaceTypes
+    {
+        Upgrade,
+        Item
+    }
+}

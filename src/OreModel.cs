@@ -1,0 +1,11 @@
+using System;
+
+namespace ZentaVia.Games.Belter
+{
+    [Serializable]
+    public class OreModel
+    {
+        public OreTypes OreType;
+        public int Amount;
+    }
+}

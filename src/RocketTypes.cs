@@ -1,0 +1,7 @@
+    /// <summary>
+    /// Rocket variants. Only one exists.
+    /// </summary>
+    public enum RocketTypes
+    {
+        RocketType1
+    }

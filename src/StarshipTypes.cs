@@ -1,0 +1,10 @@
+/// <summary>
+/// Hull size classes for starships.
+/// </summary>
+public enum StarshipTypes
+{
+    Carrier,
+    Large,
+    Medium,
+    Small
+}

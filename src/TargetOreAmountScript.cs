@@ -1,0 +1,32 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+
+namespace ZentaVia.Games.Belter
+{
+    public class TargetOreAmountScript : MonoBehaviour
+    {
+        public TMP_Text Value;
+        public OreTypes OreType;
+        void Start()
+        {
+
+        }
+
+        /// <summary>
+        /// Shows the target's amount of this ore type, or "0" when it has none.
+        /// </summary>
+        void Update()
+        {
+            if (GlobalLogic.Instance.Game.TargetAsteroid.Materials.Any(o => o.OreType == OreType))
+            {
+                var display = GlobalLogic.Instance.Beautify(GlobalLogic.Instance.Game.TargetAsteroid.Materials.First(o => o.OreType == OreType).Amount);
+                Value.text = display;
+            }
+            else
+            {
+                Value.text = "0";
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+    /// <summary>
+    /// Weapon kinds that fire projectiles.
+    /// </summary>
+    public enum WeaponTypes
+    {
+        Rocket,
+        Torpedo
+    }
