@@ -1,11 +1,12 @@
 namespace ZentaVia.Games.Belter
 {
     /// <summary>
-    /// Player ship states, free flight or exploding.
+    /// Player ship states, free flight, exploding or derelict.
     /// </summary>
     public enum ShipStati
     {
         Exploding,
-        FreeFlight
+        FreeFlight,
+        Derelict
     }
 }
