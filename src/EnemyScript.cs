@@ -87,11 +87,18 @@ namespace ZentaVia.Games.Belter
 		}
 		
 		/// <summary>
-		/// Stops and fires when any friendly is within weapon range. Otherwise it steers toward the
-		/// world origin, not toward the friendly, moving only on x and y.
+		/// Attacks the base once within weapon range of it. Stops and fires when any friendly is
+		/// within weapon range. Otherwise it steers toward the world origin, not toward the
+		/// friendly, moving only on x and y.
 		/// </summary>
 		private void MovementLogic()
 		{
+			if (_Model.DistanceFromCenter <= _Model.WeaponRange)
+			{
+				_Model.Status = EnemyStatuses.AttackingBase;
+				return;
+			}
+
 			var target = GlobalLogic.Instance.Game.ClosestFriendly(_Model.Location);
 			if (target != null)
 			{

@@ -27,16 +27,15 @@ namespace ZentaVia.Games.Belter
 
         private void Start()
         {
+            // The canvas is looked up first, so a resumed wave at SpawnIndex 0 can announce itself.
+            _MainCanvas = FindFirstObjectByType<MainCanvasScript>();
+
             // Lets a gate that was saved mid-wave resume spawning. _Model must already be set
             // through Initialize before Start runs.
             if (_Model.IsSpawning)
             {
                 Spawn();
             }
-
-            // This lookup runs after the resume call above. A resumed wave at SpawnIndex 0 would
-            // therefore reach _MainCanvas while it is still null.
-            _MainCanvas = FindFirstObjectByType<MainCanvasScript>();
         }
 
         public void Initialize(EnemyLairModel model)

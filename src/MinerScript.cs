@@ -131,9 +131,8 @@ namespace ZentaVia.Games.Belter
 
             Vector3 moveVector = this.transform.right * this.moveSpeed * Time.deltaTime;
 
-            // This adds 0.5 to z every frame rather than setting it, and the planar distance
-            // checks ignore z.
-            this.transform.position += new Vector3(moveVector.x, moveVector.y, 0.5f);
+            // Moves in the x/y plane and keeps z as it is.
+            this.transform.position += new Vector3(moveVector.x, moveVector.y, 0f);
 
             this._Model.SetLocation(this.transform.position);
         }
@@ -164,7 +163,7 @@ namespace ZentaVia.Games.Belter
 
             Vector3 moveVector = this.transform.right * this.moveSpeed * Time.deltaTime;
 
-            this.transform.position += new Vector3(moveVector.x, moveVector.y, 0.5f);
+            this.transform.position += new Vector3(moveVector.x, moveVector.y, 0f);
 
             this._Model.SetLocation(this.transform.position);
         }

@@ -19,6 +19,7 @@ namespace ZentaVia.Games.Belter
             return new StarbaseModel
             {
                 MaxHP = 10000,
+                HP = 10000,
                 DefenseSlotCount = 0,
                 PassiveRepairRate = .01f,
                 UnloadSpeed = .5f,
