@@ -46,6 +46,8 @@ namespace ZentaVia.Games.Belter
         /// </summary>
         public EnemyModel(EnemyTypes type, Vector3 pos, int level)
         {
+            Type = type;
+
             MaxHP = GetMaxHP(type) * level;
             CurrHP = MaxHP;
             
