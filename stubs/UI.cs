@@ -47,7 +47,16 @@ namespace UnityEngine.UI
 
     public class Slider : Component
     {
-        public float value;
+        float _Value;
+
+        /// <summary>
+        /// Kept between 0 and 1, the slider's range.
+        /// </summary>
+        public float value
+        {
+            get => _Value;
+            set => _Value = Mathf.Clamp(value, 0f, 1f);
+        }
     }
 
     public class Button : Component
