@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
 
         /// <summary>
         /// False once destroyed; a destroyed object then compares equal to null, as in Unity.
@@ -192,6 +192,12 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+
+        public override string name
+        {
+            get => gameObject.name;
+            set => gameObject.name = value;
+        }
 
         internal override bool Alive => gameObject is not null && !gameObject.Destroyed;
 
