@@ -105,6 +105,10 @@ namespace ZentaVia.Games.Belter.Host
                 }
                 foreach (var slider in gameObject.GetComponents<Slider>()) screen.Append($"{Path(gameObject)}: {slider.value:0.00}\n");
                 foreach (var group in gameObject.GetComponents<CanvasGroup>()) screen.Append($"{Path(gameObject)}: alpha {group.alpha:0.00}\n");
+                if (gameObject.transform is RectTransform arrow)
+                {
+                    screen.Append($"{Path(gameObject)}: at ({arrow.position.x:0},{arrow.position.y:0}) turned {arrow.rotation.eulerAngles.z:0}\n");
+                }
                 foreach (var button in gameObject.GetComponents<Button>())
                 {
                     screen.Append($"[{Label(button)}] {(button.interactable ? "enabled" : "disabled")}\n");

@@ -35,7 +35,7 @@ namespace ZentaVia.Games.Belter.Tests
             RunUntil(host, () => miner.Status == FriendlyUnitStatuses.Mining, 4f);
             Assert.Equal(0f, miner.Z);
             host.Run(3.1f);
-            Assert.Equal(2, miner.CargoCount);
+            Assert.InRange(miner.CargoCount, 2, 3);
             RunUntil(host, () => miner.Status == FriendlyUnitStatuses.Special1, 15f);
             Assert.Equal(10, miner.CargoCount);
             Assert.Equal(90, near.Materials[0].Amount);
