@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -12,9 +14,14 @@ namespace ZentaVia.Games.Belter.Tests
     /// </summary>
     public class MenuTests
     {
-        static void WaitForSave()
+        static DateTime SavedAt() => File.GetLastWriteTimeUtc(Path.Combine(GlobalLogic.Instance.MainPath, "belter.dat"));
+
+        /// <summary>
+        /// Waits for a background task to write the save again.
+        /// </summary>
+        static void WaitForSave(DateTime before)
         {
-            for (var i = 0; i < 100 && !GameModel.SaveExists(); i++) Thread.Sleep(50);
+            for (var i = 0; i < 100 && SavedAt() == before; i++) Thread.Sleep(50);
             Thread.Sleep(300);
         }
 
@@ -22,6 +29,7 @@ namespace ZentaVia.Games.Belter.Tests
         public void NewGameBuildsTheUniverseSavesItAndPlacesTheAsteroids()
         {
             var host = Play.Menu();
+            var started = SavedAt();
             Assert.Null(host.Press("New Game"));
             Assert.Equal("LoadScene", host.Scene);
             Assert.Equal("Generating Universe...", Play.Shown(host, "Canvas/ProgressText"));
@@ -44,7 +52,7 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.All(fields[2].Asteroids, a => Assert.Single(a.Materials));
             Assert.All(fields[20].Asteroids, a => Assert.Equal(7, a.Materials.Count));
             Assert.All(fields[20].Asteroids, a => Assert.InRange(a.DistanceFromCenter, 603f, 606.01f));
-            WaitForSave();
+            WaitForSave(started);
             Assert.Equal(fields[20].Asteroids.Count, GameModel.Load().AsteroidFields[20].Asteroids.Count);
 
             host.Run(2f);
@@ -71,8 +79,9 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.Contains("[Continue] disabled", host.Screen());
             Assert.Equal("Continue is disabled", host.Press("Continue"));
 
+            var pressed = SavedAt();
             host.Run(GameHost.FrameTime, "space");
-            WaitForSave();
+            WaitForSave(pressed);
             host.Run(GameHost.FrameTime);
             Assert.Contains("[Continue] enabled", host.Screen());
             Assert.Equal(0, GameModel.Load().Cash);
@@ -87,6 +96,7 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.True(game.Save(false));
             GlobalLogic.Instance.NewGame();
 
+            var continued = SavedAt();
             Assert.Null(host.Press("Continue"));
             Assert.Equal("LoadingGameScene", host.Scene);
             host.Run(3f);
@@ -96,6 +106,7 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.Equal(new Vector3(1.5f, -2f, 0f), Play.All<PlayerScript>().Single().transform.position);
             Assert.Single(Play.All<MinerScript>());
             Assert.Single(Play.All<EnemyScript>());
+            WaitForSave(continued);
 
             host.Load("MenuScene");
             host.Run(GameHost.FrameTime);
@@ -124,8 +135,9 @@ namespace ZentaVia.Games.Belter.Tests
             host.Run(9.5f);
             Thread.Sleep(300);
             Assert.False(GameModel.SaveExists());
+            var due = SavedAt();
             host.Run(0.5f);
-            WaitForSave();
+            WaitForSave(due);
             Assert.True(GameModel.SaveExists());
         }
 
@@ -141,6 +153,7 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.True(game.Save(false));
 
             host.Run(GameHost.FrameTime);
+            var continued = SavedAt();
             host.Press("Continue");
             host.Run(3f);
             Assert.Equal("GameScene", host.Scene);
@@ -151,6 +164,7 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.Equal(errors, EngineLoop.ExceptionCount);
             Assert.Equal(2, GlobalLogic.Instance.Game.Enemies.Count);
             Assert.Equal(2, Play.All<EnemyScript>().Length);
+            WaitForSave(continued);
         }
     }
 }
