@@ -139,38 +139,38 @@ namespace ZentaVia.Games.Belter
                 ChangeCamera();
             }
 
-            // Held keys repeat every frame; the shop panels are called without a cooldown here.
+            // The shop keys are read every frame while held; BuyOnce buys once a press.
             if (keyboard.digit1Key.isPressed)
             {
-                MinerMarket.BuyOne();
+                BuyOnce(MinerMarket);
             }
             if (keyboard.digit2Key.isPressed)
             {
-                MinerUpgrade.BuyOne();
+                BuyOnce(MinerUpgrade);
             }
             if (keyboard.digit3Key.isPressed)
             {
-                FreighterMarket.BuyOne();
+                BuyOnce(FreighterMarket);
             }
             if (keyboard.digit4Key.isPressed)
             {
-                FreighterUpgrade.BuyOne();
+                BuyOnce(FreighterUpgrade);
             }
             if (keyboard.digit5Key.isPressed)
             {
-                DefenderMarket.BuyOne();
+                BuyOnce(DefenderMarket);
             }
             if (keyboard.digit6Key.isPressed)
             {
-                DefenderUpgrade.BuyOne();
+                BuyOnce(DefenderUpgrade);
             }
             if (keyboard.digit7Key.isPressed)
             {
-                HullUpgrade.BuyOne();
+                BuyOnce(HullUpgrade);
             }
             if (keyboard.digit8Key.isPressed)
             {
-                LasersUpgrade.BuyOne();
+                BuyOnce(LasersUpgrade);
             }
             // Shows the saving overlay first, then saves 0.1 s later so the overlay can be drawn
             // before the save runs.
@@ -485,6 +485,19 @@ namespace ZentaVia.Games.Belter
                     GlobalLogic.Instance.Game.Ship.Cargo.Add(result);
                 }
             }
+        }
+
+        readonly Dictionary<MarketplacePanelScript, float> _NextBuy = new Dictionary<MarketplacePanelScript, float>();
+
+        /// <summary>
+        /// Buys from a shop panel with a 0.5 s debounce for each panel, as ChangeCamera does,
+        /// because the shop keys are read every frame while held.
+        /// </summary>
+        void BuyOnce(MarketplacePanelScript panel)
+        {
+            if (_NextBuy.TryGetValue(panel, out var next) && Time.time < next) return;
+            _NextBuy[panel] = Time.time + 0.5f;
+            panel.BuyOne();
         }
 
         /// <summary>

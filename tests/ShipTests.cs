@@ -123,7 +123,7 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.Empty(game.Miners);
 
             game.Cash = 50;
-            host.Run(GameHost.FrameTime);
+            host.Run(0.5f);
             Assert.Equal("Buy (green)", Play.Shown(host, "Canvas/Market/ItemMiner/BuyButton/Label"));
             host.Run(GameHost.FrameTime, "1");
             Assert.Single(game.Miners);
@@ -134,7 +134,7 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.Single(game.Freighters);
 
             game.Cash = 100000;
-            host.Run(GameHost.FrameTime, "2", "3", "4", "5", "6", "7", "8");
+            host.Run(0.15f, "2", "3", "4", "5", "6", "7", "8");
             Assert.Equal(2, game.MinerLevel);
             Assert.Equal(2, game.Freighters.Count);
             Assert.Equal(2, game.FreighterLevel);
