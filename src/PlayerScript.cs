@@ -139,7 +139,7 @@ namespace ZentaVia.Games.Belter
                 ChangeCamera();
             }
 
-            // The shop keys are read every frame while held; BuyOnce buys once a press.
+            // The shop keys are read every frame while held; BuyOnce buys again only 0.5 s later.
             if (keyboard.digit1Key.isPressed)
             {
                 BuyOnce(MinerMarket);
