@@ -93,6 +93,11 @@ namespace UnityEngine
         static int _Frame;
 
         /// <summary>
+        /// The number of the frame that the loop stepped last.
+        /// </summary>
+        internal static int Frame => _Frame;
+
+        /// <summary>
         /// Exceptions that behaviours threw and the loop logged.
         /// </summary>
         public static int ExceptionCount { get; private set; }

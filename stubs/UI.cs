@@ -81,6 +81,13 @@ namespace UnityEngine.InputSystem
     {
         public bool isPressed { get; internal set; }
 
+        /// <summary>
+        /// True only in the first frame of a press.
+        /// </summary>
+        public bool wasPressedThisFrame => isPressed && PressFrame == EngineLoop.Frame;
+
+        internal int PressFrame;
+
         public bool IsPressed() => isPressed;
     }
 
@@ -105,7 +112,13 @@ namespace UnityEngine.InputSystem
             var names = keys.Select(k => (char.IsDigit(k[0]) ? "digit" + k : k.ToLowerInvariant()) + "Key").ToList();
             var unknown = names.FirstOrDefault(n => fields.All(f => f.Name != n));
             if (unknown != null) throw new ArgumentException($"no key {unknown}");
-            foreach (var field in fields) ((KeyControl)field.GetValue(this)).isPressed = names.Contains(field.Name);
+            foreach (var field in fields)
+            {
+                var key = (KeyControl)field.GetValue(this);
+                // A key that goes down is pressed in the next frame that the loop steps.
+                if (!key.isPressed && names.Contains(field.Name)) key.PressFrame = EngineLoop.Frame + 1;
+                key.isPressed = names.Contains(field.Name);
+            }
         }
     }
 }
