@@ -12,9 +12,8 @@ namespace ZentaVia.Games.Belter
 
         private void Update()
         {
-            // isPressed stays true on every frame the key is held. Each of those frames creates
-            // and saves a new game.
-            if (Keyboard.current.spaceKey.isPressed)
+            // Creates and saves a new game once a press, in the frame the key goes down.
+            if (Keyboard.current.spaceKey.wasPressedThisFrame)
             {
                 GlobalLogic.Instance.Game = GameModel.CreateNew();
                 GlobalLogic.Instance.Game.Save(true);

@@ -173,8 +173,8 @@ namespace ZentaVia.Games.Belter
                 BuyOnce(LasersUpgrade);
             }
             // Shows the saving overlay first, then saves 0.1 s later so the overlay can be drawn
-            // before the save runs.
-            if (keyboard.escapeKey.isPressed)
+            // before the save runs; once a press, however long the key is held.
+            if (keyboard.escapeKey.wasPressedThisFrame)
             {
                 Instantiate(SavingGamePrefab, MainCanvas);
                 Invoke("DoSave", 0.1f);

@@ -120,8 +120,9 @@ namespace ZentaVia.Games.Belter.Tests
             var game = Play.Game(Play.Asteroid(2f, 0f));
             var host = Play.Start(game);
             game.Cash = 4321;
-            host.Run(GameHost.FrameTime, "escape");
+            host.Run(0.05f, "escape");
             Assert.Equal("Saving game...", Play.Shown(host, "Canvas/SavingGame(Clone)"));
+            Assert.Single(host.Screen().Split('\n'), l => l.StartsWith("Canvas/SavingGame(Clone)"));
             host.Run(0.2f);
             Assert.Equal("MenuScene", host.Scene);
             Assert.Equal(4321, GameModel.Load().Cash);
