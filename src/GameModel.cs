@@ -278,17 +278,26 @@ namespace ZentaVia.Games.Belter
             bool success = true;
 
             if (asTask)
+            {
+                // The game is serialized here, on the game thread, so that its lists can't change
+                // while they are read; only the file is written in the background.
+                LastSaveDT = DateTime.Now;
+                var memoryStream = new System.IO.MemoryStream();
+                try
+                {
+                    new BinaryFormatter().Serialize(memoryStream, this);
+                }
+                catch (System.Exception ex)
+                {
+                    Debug.Log(ex);
+                    return false;
+                }
                 Task.Run(() =>
             {
                 try
                 {
-                    LastSaveDT = DateTime.Now;
-
-                    BinaryFormatter bFormatter = new BinaryFormatter();
-
-                    using (var memoryStream = new System.IO.MemoryStream())
+                    using (memoryStream)
                     {
-                        bFormatter.Serialize(memoryStream, this);
                         using (System.IO.TextWriter tw = System.IO.File.CreateText(System.IO.Path.Combine(GlobalLogic.Instance.MainPath, "belter.dat")))
                         {
                             tw.Write(Convert.ToBase64String(memoryStream.ToArray()));
@@ -302,6 +311,7 @@ namespace ZentaVia.Games.Belter
                     Debug.Log(ex);
                 }
             });
+            }
             else
                 try
                 {
@@ -336,7 +346,7 @@ namespace ZentaVia.Games.Belter
             var g = GameModel.CreateNew();
             try
             {
-                BinaryFormatter bFormatter = new BinaryFormatter();
+                BinaryFormatter bFormatter = new BinaryFormatter { Binder = new SaveBinder() };
 
                 using (System.IO.TextReader tr = System.IO.File.OpenText(System.IO.Path.Combine(GlobalLogic.Instance.MainPath, "belter.dat")))
                 {
@@ -363,6 +373,27 @@ namespace ZentaVia.Games.Belter
                 Debug.Log(ex);
             }
             return g;
+        }
+
+        /// <summary>
+        /// Lets a save name only the game's own types, lists and arrays of them, and the system's
+        /// primitives, strings, Guids and DateTimes, so that a file edited by someone else can't
+        /// have the formatter build any other type.
+        /// </summary>
+        sealed class SaveBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType($"{typeName}, {assemblyName}");
+                if (type == null || !IsSaved(type))
+                    throw new System.Runtime.Serialization.SerializationException($"{typeName} is not a saved type");
+                return type;
+            }
+
+            static bool IsSaved(Type type) =>
+                type.IsArray ? IsSaved(type.GetElementType()) :
+                type.IsGenericType ? type.GetGenericTypeDefinition() == typeof(List<>) && IsSaved(type.GetGenericArguments()[0]) :
+                type.Assembly == typeof(GameModel).Assembly || type.IsPrimitive || type == typeof(string) || type == typeof(Guid) || type == typeof(DateTime);
         }
 
         public int DefenderCost { get { return (DefenderLevel * (this.Defenders.Count + 1)) * 500; } }
