@@ -43,13 +43,12 @@ namespace ZentaVia.Games.Belter
 		}
 
 		/// <summary>
-		/// A unit dies only when hit points go below zero; a hit that leaves exactly 0 keeps it
-		/// alive.
+		/// A unit dies once its hit points reach zero.
 		/// </summary>
 		public void TakeDamage(int amount)
 		{
 			HitPoints -= amount;
-			if (HitPoints < 0)
+			if (HitPoints <= 0)
 			{
 				HitPoints = 0;
 				Status = FriendlyUnitStatuses.Dying;

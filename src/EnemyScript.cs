@@ -104,7 +104,11 @@ namespace ZentaVia.Games.Belter
 			{
 				if (Vector3.Distance(target.Location,_Model.Location) <= _Model.WeaponRange)
 				{
-					ActivateWeapon(target);
+					if (Time.time > _NextFire)
+					{
+						_NextFire = Time.time + _Model.FireRate;
+						ActivateWeapon(target);
+					}
 					return;
 				}
 

@@ -23,6 +23,7 @@ namespace ZentaVia.Games.Belter
         private int _Amount;
         private int _Level;
         private bool _Working;
+        private int _Pending;
 
 
         private void Start()
@@ -74,8 +75,9 @@ namespace ZentaVia.Games.Belter
         }
 
         /// <summary>
-        /// _Working stays true until a delayed Spawn* call clears it, so only one step is in flight
-        /// at a time. This pacing comes from the random delays, not from the 0.1 second repeat.
+        /// _Working stays true until the step's last delayed Spawn* call clears it, so only one
+        /// step is in flight at a time. This pacing comes from the random delays, not from the 0.1
+        /// second repeat.
         /// </summary>
         private void DoSpawn()
         {
@@ -133,6 +135,7 @@ namespace ZentaVia.Games.Belter
         /// </summary>
         private void SpawnUnit(EnemyTypes type)
         {
+            _Pending++;
             switch (type)
             {
                 case EnemyTypes.Boss:
@@ -157,8 +160,8 @@ namespace ZentaVia.Games.Belter
         }
 
         /// <summary>
-        /// Every Spawn* method adds to SpawnIndex and clears _Working. This means one step that
-        /// queued several units moves the index forward by several.
+        /// The last Spawn* call of a step adds to SpawnIndex and clears _Working, so a step that
+        /// queued several units moves the index forward by one.
         /// </summary>
         private void SpawnBoss()
         {
@@ -166,6 +169,7 @@ namespace ZentaVia.Games.Belter
             var newEnemy = Instantiate(BossPrefab, transform.position, Quaternion.identity);
             newEnemy.Initialize(enemyModel);
             GlobalLogic.Instance.Game.Enemies.Add(enemyModel);
+            if (--_Pending > 0) return;
             _Model.SpawnIndex++;
             _Working = false;
         }
@@ -176,6 +180,7 @@ namespace ZentaVia.Games.Belter
             var newEnemy = Instantiate(CarrierPrefab, transform.position, Quaternion.identity);
             newEnemy.Initialize(enemyModel);
             GlobalLogic.Instance.Game.Enemies.Add(enemyModel);
+            if (--_Pending > 0) return;
             _Model.SpawnIndex++;
             _Working = false;
         }
@@ -186,6 +191,7 @@ namespace ZentaVia.Games.Belter
             var newEnemy = Instantiate(MinionPrefab, transform.position, Quaternion.identity);
             newEnemy.Initialize(enemyModel);
             GlobalLogic.Instance.Game.Enemies.Add(enemyModel);
+            if (--_Pending > 0) return;
             _Model.SpawnIndex++;
             _Working = false;
         }
@@ -196,6 +202,7 @@ namespace ZentaVia.Games.Belter
             var newEnemy = Instantiate(SoldierPrefab, transform.position, Quaternion.identity);
             newEnemy.Initialize(enemyModel);
             GlobalLogic.Instance.Game.Enemies.Add(enemyModel);
+            if (--_Pending > 0) return;
             _Model.SpawnIndex++;
             _Working = false;
         }
@@ -206,6 +213,7 @@ namespace ZentaVia.Games.Belter
             var newEnemy = Instantiate(SpyPrefab, transform.position, Quaternion.identity);
             newEnemy.Initialize(enemyModel);
             GlobalLogic.Instance.Game.Enemies.Add(enemyModel);
+            if (--_Pending > 0) return;
             _Model.SpawnIndex++;
             _Working = false;
         }
@@ -216,6 +224,7 @@ namespace ZentaVia.Games.Belter
             var newEnemy = Instantiate(TankPrefab, transform.position, Quaternion.identity);
             newEnemy.Initialize(enemyModel);
             GlobalLogic.Instance.Game.Enemies.Add(enemyModel);
+            if (--_Pending > 0) return;
             _Model.SpawnIndex++;
             _Working = false;
         }

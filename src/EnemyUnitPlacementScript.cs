@@ -17,10 +17,13 @@ namespace ZentaVia.Games.Belter
 
         private bool _Placing;
         private int _Index;
+        private EnemyModel[] _Saved;
 
         private void Start()
         {
             _Index = 0;
+            // The enemies saved at Start; those added later are placed by what spawns them.
+            _Saved = GlobalLogic.Instance.Game.Enemies.ToArray();
             InvokeRepeating("PlaceUnit", 0.1f, 0.1f);
         }
 
@@ -32,11 +35,11 @@ namespace ZentaVia.Games.Belter
             }
             _Placing = true;
 
-            // Once _Index passes the end of the list, the repeat is cancelled. An empty list
+            // Once _Index passes the end of the saved list, the repeat is cancelled. An empty list
             // cancels on the first call.
-            if (GlobalLogic.Instance.Game.Enemies.Count > _Index)
+            if (_Saved.Length > _Index)
             {
-                var model = GlobalLogic.Instance.Game.Enemies[_Index];
+                var model = _Saved[_Index];
                 // A model whose type matches none of these branches is skipped, but it still uses
                 // up its index.
                 if (model.Type == EnemyTypes.Boss)

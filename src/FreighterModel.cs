@@ -45,13 +45,12 @@ namespace ZentaVia.Games.Belter
 		}
 		
 		/// <summary>
-		/// The unit dies only when hit points drop below zero; reaching exactly 0 does not set
-		/// Dying.
+		/// The unit dies once its hit points reach zero.
 		/// </summary>
 		public void TakeDamage(int amount)
 		{
 			HitPoints -= amount;
-			if (HitPoints < 0)
+			if (HitPoints <= 0)
 			{
 				HitPoints = 0;
 				Status = FriendlyUnitStatuses.Dying;

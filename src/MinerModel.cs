@@ -47,12 +47,12 @@ namespace ZentaVia.Games.Belter
 		}
 		
 		/// <summary>
-		/// The unit dies only when hit points go below zero, not when they reach exactly 0.
+		/// The unit dies once its hit points reach zero.
 		/// </summary>
 		public void TakeDamage(int amount)
 		{
 			HitPoints -= amount;
-			if (HitPoints < 0)
+			if (HitPoints <= 0)
 			{
 				HitPoints = 0;
 				Status = FriendlyUnitStatuses.Dying;

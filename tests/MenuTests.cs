@@ -151,6 +151,7 @@ namespace ZentaVia.Games.Belter.Tests
             game.Stardate.FirstDay = false;
             game.Lair.IsActive = true;
             game.Lair.IsSpawning = true;
+            for (var i = 0; i < 20; i++) Play.Enemy(game, EnemyTypes.Tank, 60f, i);
             Assert.True(game.Save(false));
 
             host.Run(GameHost.FrameTime);
@@ -163,8 +164,8 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.Equal("Pirates are coming!", Play.Shown(host, "Canvas/WaveAnnouncement(Clone)"));
             host.Run(3f);
             Assert.Equal(errors, EngineLoop.ExceptionCount);
-            Assert.Equal(2, GlobalLogic.Instance.Game.Enemies.Count);
-            Assert.Equal(2, Play.All<EnemyScript>().Length);
+            Assert.Equal(22, GlobalLogic.Instance.Game.Enemies.Count);
+            Assert.Equal(22, Play.All<EnemyScript>().Length);
             WaitForSave(continued);
         }
     }

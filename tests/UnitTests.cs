@@ -162,7 +162,11 @@ namespace ZentaVia.Games.Belter.Tests
             host.Run(GameHost.FrameTime, "1");
             var miner = game.Miners.Single();
             RunUntil(host, () => miner.Status == FriendlyUnitStatuses.Mining, 7f);
-            RunUntil(host, () => miner.Status == FriendlyUnitStatuses.Dying, 8f);
+            miner.HitPoints = 30;
+            RunUntil(host, () => miner.HitPoints < 30, 8f);
+            host.Run(0.5f);
+            Assert.Equal(20, miner.HitPoints);
+            RunUntil(host, () => miner.Status == FriendlyUnitStatuses.Dying, 3f);
             Assert.True(soldier.X > 3f);
         }
 
