@@ -83,8 +83,9 @@ namespace ZentaVia.Games.Belter
             currentScreenPos = Vector2.Lerp(currentScreenPos, finalScreenPos, Time.deltaTime * slideSpeed);
             arrowUI.position = currentScreenPos;
 
-            // Rotate arrow to face the object
-            Vector2 handleDir = cam.WorldToScreenPoint(target) - (Vector3)currentScreenPos;
+            // Rotate arrow to face the object; behind the camera along the flipped direction from
+            // the center, as the mirrored screen point would turn it the wrong way
+            Vector2 handleDir = isBehind ? new Vector2(dir.x * Screen.width, dir.y * Screen.height) : (Vector2)(cam.WorldToScreenPoint(target) - (Vector3)currentScreenPos);
             float angle = Mathf.Atan2(handleDir.y, handleDir.x) * Mathf.Rad2Deg;
             // The extra 180 degrees assumes the arrow graphic points away from its facing
             // direction.

@@ -30,12 +30,11 @@ namespace ZentaVia.Games.Belter
             Invoke("TurnOff", 0.5f);
         }
         /// <summary>
-        /// Collapses the beam by moving its end point back onto the start; skipped when no target
-        /// exists.
+        /// Collapses the beam by moving its end point back onto the start, also when the target is
+        /// gone by then.
         /// </summary>
         void TurnOff()
         {
-            if (GlobalLogic.Instance.Game.TargetAsteroid == null) return;
             _Line.SetPosition(1, _Start);
         }
 

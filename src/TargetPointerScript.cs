@@ -137,9 +137,10 @@ namespace ZentaVia.Games.Belter
 
             // --- 3. Rotate the Arrow ---
 
-            Vector2 toTargetScreen = (Vector2)cam.WorldToScreenPoint(targetWorldPos) - currentScreenPos;
+            Vector2 toTargetScreen = isBehind ? new Vector2(directionVector.x * Screen.width, directionVector.y * Screen.height) : (Vector2)cam.WorldToScreenPoint(targetWorldPos) - currentScreenPos;
             // The angle is measured from the arrow's eased position to the target's true screen
-            // point, so it follows the arrow while it slides.
+            // point, so it follows the arrow while it slides. A target behind has only a mirrored
+            // screen point, so the arrow points from the center along the flipped direction.
             float angle = Mathf.Atan2(toTargetScreen.y, toTargetScreen.x) * Mathf.Rad2Deg;
             // The extra 180 degrees suggests the arrow sprite's tip faces left in its own frame.
             arrowUI.rotation = Quaternion.Euler(0f, 0f, angle + 180f);

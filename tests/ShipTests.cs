@@ -90,6 +90,13 @@ namespace ZentaVia.Games.Belter.Tests
             host.Run(GameHost.FrameTime, "m");
             Assert.Equal(3, game.Ship.Cargo.TotalHeld);
             Assert.Equal(nextFire, game.Ship.MiningLaser.NextFire);
+
+            var last = Play.Asteroid(1.2f, 0f, 1);
+            game = Play.Game(last);
+            Play.Start(game).Run(0.6f, "m");
+            Assert.Null(game.TargetAsteroid);
+            var beam = Play.All<MiningLaserScript>().Single().GetComponent<LineRenderer>();
+            Assert.Equal(beam.GetPosition(0), beam.GetPosition(1));
         }
 
         [Fact]
@@ -181,6 +188,10 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.Equal("MINE (dim)", Play.Shown(host, "Canvas/HUD/MineIndicator/Label"));
             Assert.Equal("DOCK (dim)", Play.Shown(host, "Canvas/HUD/DockIndicator/Label"));
             Assert.True(Play.All<HomePointerScript>().Single().canvasGroup.alpha > 0.9f);
+            // Home and the target lie behind the chase camera: the arrows sit at the bottom edge
+            // and point down.
+            Assert.InRange(Play.All<HomePointerScript>().Single().arrowUI.rotation.eulerAngles.z, 85f, 95f);
+            Assert.InRange(Play.All<TargetPointerScript>().Single().arrowUI.rotation.eulerAngles.z, 90f, 100f);
 
             game.Ship.Status = ShipStati.Derelict;
             game.HUDInfo = "Ship adrift";
