@@ -71,9 +71,9 @@ namespace ZentaVia.Games.Belter
 			// when none are inactive.
 			if (_PlacingAsteroid) return;
 			
-			_PlacingAsteroid = true;
 			if (GlobalLogic.Instance.Game.AsteroidFields.Any(af => af.Asteroids.Count(a => !a.IsActive) > 0))
 			{
+				_PlacingAsteroid = true;
 				var field = GlobalLogic.Instance.Game.AsteroidFields.First(af => af.Asteroids.Count(a => !a.IsActive) > 0);
 				var roid = field.Asteroids.First(a => !a.IsActive);
 				PlaceAsteroid(field, roid);

@@ -64,10 +64,10 @@ namespace ZentaVia.Games.Belter
             {
                 foreach (var p in f.Asteroids)
                 {
-                    return (Vector3.Distance(p.Location, pos) < 1);
+                    if (Vector3.Distance(p.Location, pos) < 1) return true;
                 }
             }
-            return true;
+            return false;
         }
         #endregion
         #region Miner stuff

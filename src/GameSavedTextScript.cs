@@ -14,8 +14,8 @@ namespace ZentaVia.Games.Belter
         public void SetText(string value)
         {
             GameSaved.text = value;
-            // The text clears after 4 seconds. Calling this again before then keeps the earlier
-            // timer, which can clear the new text early.
+            // The text clears 4 seconds after the latest call; an earlier pending clear is dropped.
+            CancelInvoke("ClearText");
             Invoke("ClearText", 4f);
         }
 

@@ -31,7 +31,7 @@ namespace ZentaVia.Games.Belter
                     case 9:
                         return (3200);
                     case 10:
-                        return (12800);
+                        return (6400);
                     default:
                         return(10);
                 }

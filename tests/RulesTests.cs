@@ -152,6 +152,9 @@ namespace ZentaVia.Games.Belter.Tests
             Assert.True(ledger.CanAfford(60));
             Assert.False(ledger.CanAfford(61));
 
+            Assert.True(Play.Game(Play.Asteroid(5f, 0f), Play.Asteroid(0.5f, 0f)).AnyClose(Vector3.zero));
+            Assert.False(Play.Game().AnyClose(Vector3.zero));
+
             var holes = WormholeModel.CreateWormholes();
             Assert.Equal(holes[2].Id, holes[0].TargetId);
             Assert.Equal(holes[0].Id, holes[2].TargetId);
