@@ -342,8 +342,6 @@ namespace UnityEngine
         readonly Vector3[] _Positions = new Vector3[2];
 
         public void SetPosition(int index, Vector3 position) => _Positions[index] = position;
-
-        public Vector3 GetPosition(int index) => _Positions[index];
     }
 
     public class CanvasGroup : Component

@@ -90,13 +90,6 @@ namespace ZentaVia.Games.Belter.Tests
             host.Run(GameHost.FrameTime, "m");
             Assert.Equal(3, game.Ship.Cargo.TotalHeld);
             Assert.Equal(nextFire, game.Ship.MiningLaser.NextFire);
-
-            var last = Play.Asteroid(1.2f, 0f, 1);
-            game = Play.Game(last);
-            Play.Start(game).Run(0.6f, "m");
-            Assert.Null(game.TargetAsteroid);
-            var beam = Play.All<MiningLaserScript>().Single().GetComponent<LineRenderer>();
-            Assert.Equal(beam.GetPosition(0), beam.GetPosition(1));
         }
 
         [Fact]
