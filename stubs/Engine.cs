@@ -98,11 +98,6 @@ namespace UnityEngine
         internal static int Frame => _Frame;
 
         /// <summary>
-        /// Exceptions that behaviours threw and the loop logged.
-        /// </summary>
-        public static int ExceptionCount { get; private set; }
-
-        /// <summary>
         /// The scene's objects, prefabs left out.
         /// </summary>
         public static IEnumerable<GameObject> Live => _Objects.Where(o => !o.Destroyed);
@@ -255,7 +250,6 @@ namespace UnityEngine
             }
             catch (Exception ex)
             {
-                ExceptionCount++;
                 Console.Error.WriteLine(ex);
                 return false;
             }

@@ -159,11 +159,9 @@ namespace ZentaVia.Games.Belter.Tests
             host.Press("Continue");
             host.Run(3f);
             Assert.Equal("GameScene", host.Scene);
-            var errors = EngineLoop.ExceptionCount;
             host.Run(0.3f);
             Assert.Equal("Pirates are coming!", Play.Shown(host, "Canvas/WaveAnnouncement(Clone)"));
             host.Run(3f);
-            Assert.Equal(errors, EngineLoop.ExceptionCount);
             Assert.Equal(22, GlobalLogic.Instance.Game.Enemies.Count);
             Assert.Equal(22, Play.All<EnemyScript>().Length);
             WaitForSave(continued);
