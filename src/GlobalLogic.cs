@@ -73,39 +73,39 @@ namespace ZentaVia.Games.Belter
             if (value < 1000)
                 return value.ToString();
 
-            var tmp = value.ToString();
+            var digits = value.ToString();
 
-            var tmp1 = string.Empty;
+            var reversed = string.Empty;
 
-            string tmp2 = string.Empty;
+            string result = string.Empty;
 
             int count = 0;
 
             // Reads the digits from the right so that groups count from the units. The text is
             // built reversed and the second loop turns it back.
-            for (int i = tmp.Length - 1; i > -1; i--)
+            for (int i = digits.Length - 1; i > -1; i--)
             {
                 if (count == 3)
                 {
-                    tmp1 += ",";
+                    reversed += ",";
 
                     count = 0;
                 }
 
-                tmp1 += tmp.Substring(i, 1);
+                reversed += digits.Substring(i, 1);
 
                 count++;
             }
 
-            for (int i = tmp1.Length - 1; i > -1; i--)
+            for (int i = reversed.Length - 1; i > -1; i--)
             {
-                tmp2 += tmp1.Substring(i, 1);
+                result += reversed.Substring(i, 1);
             }
 
-            if (tmp2.StartsWith(","))
-                tmp2.Remove(0, 1);
+            if (result.StartsWith(","))
+                result.Remove(0, 1);
 
-            return tmp2;
+            return result;
         }
     }
 

@@ -23,16 +23,16 @@ namespace ZentaVia.Games.Belter
             // inert.
             for (var i = 1; i < 10; i++)
             {
-                var temp = Instantiate(MPPrefab, ParentPanel);
-                temp.Initialize(MarketplaceTypes.Upgrade, (MarketplaceUpgrades)i);
-                Panels.Add(temp);
+                var panel = Instantiate(MPPrefab, ParentPanel);
+                panel.Initialize(MarketplaceTypes.Upgrade, (MarketplaceUpgrades)i);
+                Panels.Add(panel);
             }
             // Casts 1 to 4 into MarketplaceItems, starting at 1 like the upgrade loop.
             for (var i = 1; i < 5; i++)
             {
-                var temp = Instantiate(MPPrefab, ParentPanel);
-                temp.Initialize(MarketplaceTypes.Item, (MarketplaceItems)i);
-                Panels.Add(temp);
+                var panel = Instantiate(MPPrefab, ParentPanel);
+                panel.Initialize(MarketplaceTypes.Item, (MarketplaceItems)i);
+                Panels.Add(panel);
             }
         }
         void Update()
