@@ -22,7 +22,7 @@ namespace ZentaVia.Games.Belter
             {
                 CurrentLevel = 1,
                 Current = 10,
-                MaxLevel = 10
+                MaxLevel = Constants.MAX_ARMOR_LEVEL
             };
         }
     }

@@ -43,7 +43,7 @@ namespace ZentaVia.Games.Belter
         {
             return new CargoModel()
             {
-                MaxLevel = 100,
+                MaxLevel = Constants.MAX_CARGO_SPACE_LEVEL,
                 CurrentLevel = 1
             };
         }

@@ -400,19 +400,19 @@ namespace ZentaVia.Games.Belter
         public int DefenderLevelCost { get { return DefenderLevel * 1500; } }
 
         public string DefendersText { get { return $"{this.Defenders.Count} -> {this.Defenders.Count + 1}"; } }
-        public string DefenderLevelText { get { return DefenderLevel == 5 ? "MAX LEVEL" : $"{DefenderLevel} -> {DefenderLevel + 1}"; } }
+        public string DefenderLevelText { get { return DefenderLevel == Constants.MAX_DEFENDER_LEVEL ? "MAX LEVEL" : $"{DefenderLevel} -> {DefenderLevel + 1}"; } }
 
         public string DefenderCostText { get { return $"${GlobalLogic.Instance.Beautify(DefenderCost)}"; } }
-        public string DefenderLevelCostText { get { return DefenderLevel == 5 ? "--" : $"${GlobalLogic.Instance.Beautify(DefenderLevelCost)}"; } }
+        public string DefenderLevelCostText { get { return DefenderLevel == Constants.MAX_DEFENDER_LEVEL ? "--" : $"${GlobalLogic.Instance.Beautify(DefenderLevelCost)}"; } }
 
         public int FreighterCost { get { return (this.FreighterLevel * (this.Freighters.Count + 1)) * 100; } }
         public int FreighterLevelCost { get { return this.FreighterLevel * 1000; } }
 
         public string FreightersText { get { return $"{this.Freighters.Count} -> {this.Freighters.Count + 1}"; } }
-        public string FreighterLevelText { get { return FreighterLevel == 10 ? "MAX LEVEL" : $"{FreighterLevel} -> {FreighterLevel + 1}"; } }
+        public string FreighterLevelText { get { return FreighterLevel == Constants.MAX_FREIGHTER_LEVEL ? "MAX LEVEL" : $"{FreighterLevel} -> {FreighterLevel + 1}"; } }
 
         public string FreighterCostText { get { return $"${GlobalLogic.Instance.Beautify(FreighterCost)}"; } }
-        public string FreighterLevelCostText { get { return FreighterLevel == 10 ? "--" : $"${GlobalLogic.Instance.Beautify(FreighterLevelCost)}"; } }
+        public string FreighterLevelCostText { get { return FreighterLevel == Constants.MAX_FREIGHTER_LEVEL ? "--" : $"${GlobalLogic.Instance.Beautify(FreighterLevelCost)}"; } }
 
         
 
@@ -420,10 +420,10 @@ namespace ZentaVia.Games.Belter
         public int MinerLevelCost { get { return this.MinerLevel * 800; } }
 
         public string MinersText { get { return $"{this.Miners.Count} -> {this.Miners.Count + 1}"; } }
-        public string MinerLevelText { get { return MinerLevel == 5 ? "MAX LEVEL" : $"{MinerLevel} -> {MinerLevel + 1}"; } }
+        public string MinerLevelText { get { return MinerLevel == Constants.MAX_MINER_LEVEL ? "MAX LEVEL" : $"{MinerLevel} -> {MinerLevel + 1}"; } }
 
         public string MinerCostText { get { return $"${GlobalLogic.Instance.Beautify(MinerCost)}"; } }
-        public string MinerLevelCostText { get { return MinerLevel == 5 ? "--" : $"${GlobalLogic.Instance.Beautify(MinerLevelCost)}"; } }
+        public string MinerLevelCostText { get { return MinerLevel == Constants.MAX_MINER_LEVEL ? "--" : $"${GlobalLogic.Instance.Beautify(MinerLevelCost)}"; } }
 
         public string ArmorLevelText { get { return Ship.Armor.IsMaxLevel ? "MAX LEVEL" : $"{Ship.Armor.CurrentLevel} -> {Ship.Armor.CurrentLevel + 1}"; } }
         public string ArmorLevelCostText { get { return Ship.Armor.IsMaxLevel ? "--" : $"${GlobalLogic.Instance.Beautify(Ship.Armor.Cost)}"; } }
@@ -460,13 +460,13 @@ namespace ZentaVia.Games.Belter
                 case MarketplaceUpgrades.CargoSpace:
                     return ((this.Cash >= this.Ship.Cargo.Cost) && (this.Ship.Cargo.IsMaxLevel == false));
                 case MarketplaceUpgrades.Defender:
-                    return ((this.Cash >= this.DefenderLevelCost) && (this.DefenderLevel < 5)); 
+                    return ((this.Cash >= this.DefenderLevelCost) && (this.DefenderLevel < Constants.MAX_DEFENDER_LEVEL)); 
                 case MarketplaceUpgrades.Freighter:
-                    return ((this.Cash >= this.FreighterLevelCost) && (this.FreighterLevel < 10));
+                    return ((this.Cash >= this.FreighterLevelCost) && (this.FreighterLevel < Constants.MAX_FREIGHTER_LEVEL));
                 case MarketplaceUpgrades.HullPoints:
                     return ((this.Cash >= this.Ship.Hull.Cost) && (this.Ship.Hull.IsMaxLevel == false));
                 case MarketplaceUpgrades.Miner:
-                    return ((this.Cash >= this.MinerLevelCost) && (this.MinerLevel < 5));
+                    return ((this.Cash >= this.MinerLevelCost) && (this.MinerLevel < Constants.MAX_MINER_LEVEL));
                 case MarketplaceUpgrades.MiningLaser:
                     return ((this.Cash >= this.Ship.MiningLaser.Cost) && (this.Ship.MiningLaser.IsMaxLevel == false));
                 default:

@@ -43,7 +43,7 @@ namespace ZentaVia.Games.Belter
             return new HullModel()
             {
                 CurrentLevel = 1,
-                MaxLevel = 10
+                MaxLevel = Constants.MAX_HULL_POINTS_LEVEL
             };
         }
     }

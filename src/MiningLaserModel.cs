@@ -19,7 +19,7 @@ namespace ZentaVia.Games.Belter
             return new MiningLaserModel()
             {
                 CurrentLevel = 1,
-                MaxLevel = 10
+                MaxLevel = Constants.MAX_MINING_LASER_LEVEL
             };
         }
     }
