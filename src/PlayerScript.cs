@@ -116,11 +116,11 @@ namespace ZentaVia.Games.Belter
             }
             if (keyboard.aKey.IsPressed())
             {
-                (rotation) = RotateCounterclockwise(rotation);
+                rotation = RotateCounterclockwise(rotation);
             }
             else if (keyboard.dKey.IsPressed())
             {
-                (rotation) = RotateClockwise(rotation);
+                rotation = RotateClockwise(rotation);
             }
             if (keyboard.eKey.IsPressed())
             {
@@ -480,7 +480,7 @@ namespace ZentaVia.Games.Belter
 
                     // The popup sits one unit to the ship's right, using localPosition as its
                     // base.
-                    var pos = (this.transform.localPosition) + this.transform.right * 1.0f;
+                    var pos = this.transform.localPosition + this.transform.right * 1.0f;
                     up.Initialize(result.OreType, result.Amount, pos);
                     GlobalLogic.Instance.Game.Ship.Cargo.Add(result);
                 }

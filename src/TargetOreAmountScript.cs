@@ -20,8 +20,7 @@ namespace ZentaVia.Games.Belter
         {
             if (GlobalLogic.Instance.Game.TargetAsteroid.Materials.Any(o => o.OreType == OreType))
             {
-                var display = GlobalLogic.Instance.Beautify(GlobalLogic.Instance.Game.TargetAsteroid.Materials.First(o => o.OreType == OreType).Amount);
-                Value.text = display;
+                Value.text = GlobalLogic.Instance.Beautify(GlobalLogic.Instance.Game.TargetAsteroid.Materials.First(o => o.OreType == OreType).Amount);
             }
             else
             {
