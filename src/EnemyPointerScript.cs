@@ -38,7 +38,7 @@ namespace ZentaVia.Games.Belter
 			
 			var target = GlobalLogic.Instance.Game.EnemyById(closest).Location;
 			
-			// 1. Convert world position to camera State (Viewport)
+			// 1. Convert world position to camera space (Viewport)
 			Vector3 viewportPos = cam.WorldToViewportPoint(target);
 
 			// 2. Determine visibility and fading
@@ -84,7 +84,7 @@ namespace ZentaVia.Games.Belter
 				limit.y = Mathf.Clamp(viewportPos.y, 0f, 1f);
 			}
 
-			// 5. Convert edge state back to Screen Pixels
+			// 5. Convert edge point back to Screen Pixels
 			Vector2 screenPos = new Vector2(limit.x * Screen.width, limit.y * Screen.height);
 			// Padding keeps the arrow fully visible; the screen must be wider and taller than
 			// twice edgePadding.

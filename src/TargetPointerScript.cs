@@ -88,7 +88,7 @@ namespace ZentaVia.Games.Belter
             Vector2 directionVector = new Vector2(viewportPoint.x - 0.5f,
                                                   viewportPoint.y - 0.5f);
 
-            // 2. Normalize direction to find the edge.
+            // Normalize direction to find the edge.
 
             Vector2 edgePos = viewportPoint;
 
@@ -125,7 +125,7 @@ namespace ZentaVia.Games.Belter
                                             edgePadding,
                                             Screen.height - edgePadding);
 
-            // --- 2. Interpolate and Apply Position ---
+            // --- Interpolate and Apply Position ---
 
             currentScreenPos = Vector2.Lerp(currentScreenPos,
                                             targetScreenPos,
@@ -135,7 +135,7 @@ namespace ZentaVia.Games.Belter
             // the target jumps sides.
             arrowUI.position = currentScreenPos;
 
-            // --- 3. Rotate the Arrow ---
+            // --- Rotate the Arrow ---
 
             Vector2 toTargetScreen = isBehind ? new Vector2(directionVector.x * Screen.width, directionVector.y * Screen.height) : (Vector2)cam.WorldToScreenPoint(targetWorldPos) - currentScreenPos;
             // The angle is measured from the arrow's eased position to the target's true screen

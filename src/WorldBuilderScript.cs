@@ -142,7 +142,7 @@ namespace ZentaVia.Games.Belter
 
             float radius = Mathf.Sqrt(UnityEngine.Random.Range(minRadius * minRadius, maxRadius * maxRadius));
 
-            // 4. Calculate X and Y using fixed Z
+            // Calculate X and Y using fixed Z
 
             float x = Mathf.Cos(angle) * radius;
             // Z is fixed at 0.75, so all asteroids lie in one plane.
